@@ -1,0 +1,685 @@
+using System;
+using System.Linq;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.IO;
+using System.Text;
+using System.Net.Sockets;
+using System.Net;
+using System.Security.Cryptography;
+using System.Windows.Forms;
+using System.Xml;
+
+namespace PhidgetsNET
+{
+	public class Phidget
+	{
+		protected int serialNumber;
+		protected int deviceVersion;
+		protected String deviceType;
+        protected String password;
+
+		public event AttachEventHandler Attach;
+		protected virtual void OnAttach(AttachEventArgs e)
+		{
+			AttachEventHandler handler = Attach;
+			if(null != handler)
+            {
+                var list = handler.GetInvocationList();
+                foreach(var l in list)
+                {
+                    var ev = (AttachEventHandler)l;
+                
+                     var syncInvoker = ev.Target as ISynchronizeInvoke;
+                    try
+                    {
+                        if(syncInvoker != null && syncInvoker.InvokeRequired)
+                            syncInvoker.Invoke(ev, new object[] { this, e });
+                        else
+                            ev(this, e);
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+                
+		}
+		
+		public event DetachEventHandler Detach;
+		protected virtual void OnDetach(DetachEventArgs e)
+		{
+			DetachEventHandler handler = Detach;
+			if(null != handler)
+            {
+                var list = handler.GetInvocationList();
+                foreach(var l in list)
+                {
+                    var ev = (DetachEventHandler)l;
+                
+                     var syncInvoker = ev.Target as ISynchronizeInvoke;
+                    try
+                    {
+                        if(syncInvoker != null && syncInvoker.InvokeRequired)
+                            syncInvoker.Invoke(ev, new object[] { this, e });
+                        else
+                            ev(this, e);
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+		}
+
+		public event ErrorEventHandler Error;
+		protected virtual void OnError(ErrorEventArgs e)
+		{
+			ErrorEventHandler handler = Error;
+			if(null != handler)
+            {
+                var list = handler.GetInvocationList();
+                foreach(var l in list)
+                {
+                    var ev = (ErrorEventHandler)l;
+                
+                     var syncInvoker = ev.Target as ISynchronizeInvoke;
+                    try
+                    {
+                        if(syncInvoker != null && syncInvoker.InvokeRequired)
+                            syncInvoker.Invoke(ev, new object[] { this, e });
+                        else
+                            ev(this, e);
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+		}
+
+
+		protected bool attached = false;
+
+		protected TcpClient client;
+		protected NetworkStream ns;
+		protected StreamReader sr;
+		protected StreamWriter sw;
+
+		protected int ServerID;
+		protected int Port;
+		protected string IPAddr;
+
+		protected int OpenRemote(int serial, int port)
+		{
+
+			try
+			{
+
+				byte[] inBuffer = new byte[40];
+				string OutStr = " ," + serial + "\n";
+				Byte[] outBuffer = System.Text.Encoding.ASCII.GetBytes(OutStr);
+				Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+				IPAddress broad = IPAddress.Parse("255.255.255.255");		//Or use 127.0.0.1 to check UDP local
+
+				IPEndPoint EPbroad = new IPEndPoint(broad, port);
+				EndPoint EPremote = EPbroad;
+
+				sock.SendTo(outBuffer, EPbroad);
+				sock.ReceiveFrom(inBuffer, 0, inBuffer.Length, SocketFlags.None, ref EPremote);			//ref - pass the address of EPremote variable
+
+				if (inBuffer[0] == 33)
+				{
+					String retStr = System.Text.Encoding.ASCII.GetString(inBuffer, 0, inBuffer.Length);
+					int retSerial = int.Parse(retStr.Substring(2).Trim());
+					if (retSerial == serial || serial == -1)
+					{
+						String retIP = EPremote.ToString().Split(':')[0];
+						sock.Close();
+
+						initNet(retIP, port);
+						return 0;
+					}
+					else
+					{
+						Console.WriteLine("Got a UDP packet with the wrong serial number");
+						return 1;
+					}
+				}
+				else
+				{
+					Console.WriteLine("Recieved an invalid UDP packet");
+					return 1;
+				}
+
+			}
+			catch (SocketException)
+			{
+				Console.WriteLine("Problem creating UDP socket");
+				return 1;
+			}
+		}
+
+		protected int OpenRemoteIP(string ip, int port)
+		{
+			initNet(ip, port);
+			return 0;
+		}
+
+		private void initNet(string ip, int port)
+		{
+			try
+			{
+				client = new TcpClient(ip, port);
+
+				ns = client.GetStream();
+				sr = new StreamReader(ns);
+				sw = new StreamWriter(ns);
+				sw.AutoFlush = true;
+				sw.NewLine = "\n";
+
+
+				this.IPAddr = ip;
+				this.Port = port;
+
+			}
+			catch (Exception)
+			{
+				Console.WriteLine("Error opening socket");
+			}
+		}
+
+		public void Close()
+		{
+			attached = false;
+			try
+			{
+				ns.Close();
+				sw.Close();
+				sr.Close();
+				client.Close();
+
+				OnDetach(new DetachEventArgs(this));
+			}
+			catch (Exception)
+			{
+				Console.WriteLine("Error closing socket");
+			}
+		}
+
+		
+		protected virtual void init(String[] dataArray)
+		{
+
+		}
+
+		protected virtual void gotData(String[] dataArray)
+		{
+
+		}
+		
+		public void run()
+		{
+			byte[] inBuffer = new byte[100];
+
+			while (true)
+			{
+				String inputLine;
+				try
+				{
+					inputLine = sr.ReadLine();
+				}
+				catch (Exception)
+				{
+					Console.WriteLine("IO error reading from socket");
+					break;
+				}
+				if (inputLine == null)
+				{
+					break;
+				}
+
+				String[] dataArray = inputLine.Split(',');
+				int i = int.Parse(dataArray[0]);
+
+				switch (i)
+				{
+					case 14: //inital info
+						long seed = long.Parse(dataArray[1]);
+						ServerID = int.Parse(dataArray[2]);
+
+						string tmpPass = seed + "" + password;
+
+						string realPass = "";
+						try
+						{
+							MD5 md5 = new MD5CryptoServiceProvider();
+							byte[] ret = md5.ComputeHash(Encoding.ASCII.GetBytes(tmpPass));
+							realPass = byteArrayToHexString(ret);
+						}
+						catch (Exception)
+						{
+							Console.WriteLine("Problem doing md5");
+							return;
+						}
+
+						sw.WriteLine(8 + "," + realPass);
+
+						break;
+					case 10:
+						switch (int.Parse(dataArray[1]))				//DeviceState
+						{
+							case 1:		//attached
+								deviceType = Constants.Phid_DeviceName[Constants.Phid_Device_Def[int.Parse(dataArray[2]), 0]];
+								deviceVersion = int.Parse(dataArray[3]);
+								serialNumber = int.Parse(dataArray[4]);
+								attached = true;
+								init(dataArray);
+								OnAttach(new AttachEventArgs(this));
+								break;
+							case 2:	//detached
+								Close();
+								return;
+							case 3:
+								gotData(dataArray);
+								break;
+							case 4:
+								gotData(dataArray);
+								break;
+							case 5:
+								init(dataArray);
+								break;
+							default:
+								Console.WriteLine("Got bad device state");
+								break;
+						}
+
+						break;
+					case 16:
+						gotData(dataArray);
+						break;
+					case 15:
+						switch (int.Parse(dataArray[1]))
+						{
+							case 1:
+								OnError(new ErrorEventArgs(Constants.Phid_ErrorDescriptions[1], 1));
+								return;
+							case 2:
+								OnError(new ErrorEventArgs(Constants.Phid_ErrorDescriptions[10], 10));
+								return;
+							default:
+								Console.WriteLine("Got bad error");
+								break;
+						}
+						break;
+					default:
+						Console.WriteLine("Got bad data");
+						break;
+				}
+			}
+			
+			Close();
+		}
+
+		
+		public void setDeviceType(String string1)
+		{
+			this.deviceType = string1;
+		}
+
+		public void setDeviceVersion(int i)
+		{
+			this.deviceVersion = i;
+		}
+
+		public void setSerialNumber(int i)
+		{
+			this.serialNumber = i;
+		}
+
+		public void setServerAddress(string i)
+		{
+			this.IPAddr = i;
+		}
+
+		public void setServerPort(int i)
+		{
+			this.Port = i;
+		}
+
+		public void setServerID(int i)
+		{
+			this.ServerID = i;
+		}
+		
+		public int GetSerialNumber()
+		{
+			return this.serialNumber;
+		}
+
+		public int GetDeviceVersion()
+		{
+			return this.deviceVersion;
+		}
+
+		public bool IsAttached()
+		{
+			return attached;
+		}
+
+		public int GetServerPort()
+		{
+			return this.Port;
+		}
+
+		public int GetServerID()
+		{
+			return this.ServerID;
+		}
+
+		public string GetServerAddress()
+		{
+			return this.IPAddr;
+		}
+
+
+		public void SetAttached(bool set)
+		{
+			this.attached = set;
+		}
+
+
+		
+		public string GetDeviceType()
+		{
+			return this.deviceType;
+		}
+
+		//* returns true if the attributes of both phidgets are the same
+		public override bool Equals(Object comp)
+		{
+			Phidget comparable = ((Phidget)(comp));
+			if (comparable.GetSerialNumber() == this.serialNumber && comparable.GetDeviceType().Equals(this.deviceType)
+					&& comparable.GetDeviceVersion() == this.deviceVersion)
+				return true;
+
+			return false;
+		}
+
+		// gets the boolean value of a data string
+		protected bool getBoolean(String data)
+		{
+			if (data.Equals("?"))
+				return false;
+			if (data.Equals("1"))
+				return true;
+			if (data.Equals("0"))
+				return false;
+			return false;
+		}
+
+
+		private static string byteArrayToHexString(byte[] in1)
+		{
+			byte ch = 0x00;
+			int i = 0;
+
+			if (in1 == null || in1.Length <= 0)
+				return null;
+			string[] pseudo = { "0", "1", "2",
+					"3", "4", "5", "6", "7", "8",
+					"9", "a", "b", "c", "d", "e",
+					"f"};
+
+			string output = "";
+
+			while (i < in1.Length)
+			{
+				ch = (byte)(in1[i] & 0xF0);
+				ch >>= 4;
+				ch = (byte)(ch & 0x0F);
+				output += pseudo[ch];
+				ch = (byte)(in1[i] & 0x0F);
+				output += pseudo[ch];
+				i++;
+			}
+			return output;
+		}
+
+	}
+
+}
+namespace PhidgetsNET
+{
+	public class PhidgetAccelerometer : Phidget
+	{
+		private int numAxis = 0;
+		private double[] axis = new double[2];
+		private double[] axisChangeTrigger = new double[2];
+		private double[] axisLastTrigger = new double[2];
+
+		public event AccelerationChangeEventHandler AccelerationChange;
+		protected virtual void OnAccelerationChange(AccelerationChangeEventArgs e)
+		{
+			AccelerationChangeEventHandler handler = AccelerationChange;
+			if(null != handler)
+			{
+                var list = handler.GetInvocationList();
+                foreach(var l in list)
+                {
+                    var ev = (AccelerationChangeEventHandler)l;
+                
+                     var syncInvoker = ev.Target as ISynchronizeInvoke;
+                    try
+                    {
+                        if(syncInvoker != null && syncInvoker.InvokeRequired)
+                            syncInvoker.Invoke(ev, new object[] { this, e });
+                        else
+                            ev(this, e);
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+		}
+		
+		
+		public PhidgetAccelerometer()
+		{
+			for(int i=0; i<2; i++)
+			{
+				this.axis[i] = 0;
+				this.axisChangeTrigger[i] = 0;
+				this.axisLastTrigger[i] = 0;
+			}
+		}
+
+		public int OpenRemote(int serverSerial, int port, int serialNumber, string pass)
+		{
+			this.password = pass;
+
+			if (OpenRemote(serverSerial, port) != 0)
+				return 1;
+			sw.WriteLine(1 + "," + 17 + "," + serialNumber);
+
+			Thread thread = new Thread(new System.Threading.ThreadStart(run));
+			thread.Start();
+
+
+			return 0;
+		}
+
+		public int OpenRemoteIP(string ip, int port, int serialNumber, string pass)
+		{
+			this.password = pass;
+
+			if (OpenRemoteIP(ip, port) != 0)
+				return 1;
+			sw.WriteLine(1 + "," + 17 + "," + serialNumber);
+
+
+			Thread thread = new Thread(new System.Threading.ThreadStart(run));
+			thread.Start();
+
+			return 0;
+		}
+
+		public int GetNumAxis()
+		{
+			return this.numAxis;
+		}
+
+		public double GetAcceleration(int Index)
+		{
+			return axis[Index];
+		}
+
+		public double GetAccelerationChangeTrigger(int Index)
+		{
+			return axisChangeTrigger[Index];
+		}
+
+		public void SetAccelerationChangeTrigger(int Index, double newVal)
+		{
+			this.axisChangeTrigger[Index] = newVal;
+		}
+		
+		
+		protected override void init(string[] dataArray)
+		{
+			//set values from initial data			
+			int deviceID = int.Parse(dataArray[2]);
+			numAxis = Constants.Phid_Device_Def[deviceID, 3];
+
+		}
+
+		protected override void gotData(string[] dataArray)
+		{
+			double acceleration;
+
+			for (int i = 0; i < numAxis; i++)
+			{
+				acceleration = double.Parse(dataArray[1 + i]);
+
+				if (acceleration <= (axisLastTrigger[i] - axisChangeTrigger[i]) || acceleration >= (axisLastTrigger[i] + axisChangeTrigger[i]))
+				{
+					OnAccelerationChange(new AccelerationChangeEventArgs(i, acceleration));
+					axisLastTrigger[i] = acceleration;
+				}
+				axis[i] = acceleration;
+			}
+		}
+	}
+}
+namespace Xstream.Core.Converters
+{
+	public class ObjectConverter : IConverter
+	{
+		private static readonly Type __type = typeof(object);
+
+		private static readonly BindingFlags __flags = BindingFlags.Public |
+			BindingFlags.NonPublic | BindingFlags.Instance;
+		
+		public void Register(MarshalContext context)
+		{
+			context.RegisterConverter(__type, this);
+		}
+
+
+		public void ToXml(object value, FieldInfo field, XmlTextWriter xml, MarshalContext context)
+		{
+			Type type = value != null ? value.GetType() : null;
+
+			if (type.ToString().StartsWith(".xsdyn~"))
+				type = type.BaseType;
+
+			context.WriteStartTag(type, field, xml);
+
+			int index = context.GetStackIndex(value);
+			if (index >= 0)
+			{
+				xml.WriteAttributeString("ref", index.ToString());
+			}
+			else
+			{
+				context.Stack(value);
+
+				if (value != null)
+				{
+					FieldInfo[] fields = type.GetFields(__flags);
+					foreach (FieldInfo fieldInfo in fields)
+					{
+						if (!fieldInfo.IsNotSerialized)
+						{
+							object fieldValue = fieldInfo.GetValue(value);
+							if (fieldValue != null)
+							{
+								IConverter converter = context.GetConverter(fieldValue.GetType());
+								converter.ToXml(fieldValue, fieldInfo, xml, context);
+							}
+						}
+					}
+				}
+			}
+
+			context.WriteEndTag(type, field, xml);
+		}
+
+		public object FromXml(object parent, FieldInfo field, Type type, XmlNode xml, MarshalContext context)
+		{
+			object obj = null;
+
+			if (xml.Attributes["ref"] != null)
+			{
+				int index = int.Parse(xml.Attributes["ref"].Value);
+				obj = context.GetStackObject(index);
+			}
+			else
+			{
+				if (parent != null && field != null)
+					obj = field.GetValue(parent);
+
+				try
+				{
+					if(obj == null)
+					{
+						if(type.IsValueType || type.GetConstructor(__flags, null, new Type[]{}, null) != null )
+							obj = Activator.CreateInstance(type, /*non-public:*/ true);
+						else
+							obj = DynamicInstanceBuilder.GetDynamicInstance( type );
+					}
+				}
+				catch(Exception ex)
+				{
+					throw new ConversionException("Error constructing type: "+type.ToString(), ex);
+				}
+								
+				context.Stack(obj);
+
+				FieldInfo[] fields = type.GetFields(__flags);
+				Hashtable fieldLookup = new Hashtable(fields.Length);
+				
+				foreach (FieldInfo fieldInfo in fields)
+				{
+					FieldInfo info = fieldInfo;
+					fieldLookup[info.Name] = info;
+				}
+
+				foreach (XmlNode child in xml.ChildNodes)
+				{
+					FieldInfo setter = (fieldLookup[child.Name] as FieldInfo);
+					Type    fieldType = setter.FieldType;
+					IConverter converter = context.GetConverter(child, ref fieldType);
+					setter.SetValue( obj, converter.FromXml( obj, setter, fieldType, child, context ) );
+				}
+			}
+
+			return obj;
+		}
+	}
+}
