@@ -15,16 +15,17 @@ namespace SharedDictionaryController
         {
         }
         /// <summary>
-        /// These fields are static but not readonly, so any code can reassign them at run time.
+        /// Constants, so that switch statements can use them as case labels.
         /// </summary>
-        public static string PHIDGET_RFID = "phidgetrfid";
-        public static string PHIDGET_IF = "phidgetinterfacekit";
-        public static string PHIDGET_SERVO = "phidgetservo";
-        public static string PHIDGET_MANAGER = "phidgetmanager";
-        public static string PHIDGET_TEXTLCD = "phidgettextlcd";
-        public static string PHIDGET_ENCODER = "phidgetencoder";
-        public static string PHIDGET_LED = "phidgetled";
-        public static string PHIDGET_WEIGHTSENSOR = "phidgetweightsensor";
+        public const string PHIDGET_RFID = "phidgetrfid";
+        public const string PHIDGET_IF = "phidgetinterfacekit";
+        public const string PHIDGET_SERVO = "phidgetservo";
+        public const string PHIDGET_MANAGER = "phidgetmanager";
+        public const string PHIDGET_TEXTLCD = "phidgettextlcd";
+        public const string PHIDGET_ENCODER = "phidgetencoder";
+        public const string PHIDGET_LED = "phidgetled";
+        public const string PHIDGET_WEIGHTSENSOR = "phidgetweightsensor";
+        public const string PHIDGET_MOTORCONTROL = "phidgetmotorcontrol";
 
     }
 

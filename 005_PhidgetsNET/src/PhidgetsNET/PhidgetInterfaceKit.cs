@@ -21,6 +21,8 @@ namespace PhidgetsNET
 		private int numInputs;
 		private int numOutputs;
 		private bool ratiometric; // false = non ratiometric, true = ratiometric
+		/// <summary>The field of a data message ("16,packed string") that holds the packed string.</summary>
+		private const int DATA_INDEX = 1;
 
 		#endregion
 

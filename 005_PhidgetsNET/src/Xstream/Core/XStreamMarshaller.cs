@@ -49,7 +49,7 @@ namespace Xstream.Core
 
                 Type type = null;
     
-                IConverter converter = context.GetConverter(document.FirstChild, out type);
+                IConverter converter = context.GetConverter(document.FirstChild, ref type);
                 return converter.FromXml(null, null, type, document.FirstChild, context);
             } catch (ConversionException) {
                 throw;

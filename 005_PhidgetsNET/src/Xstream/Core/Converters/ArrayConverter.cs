@@ -58,6 +58,7 @@ namespace Xstream.Core.Converters
 				int count = xml.ChildNodes.Count;
 
 				array = System.Activator.CreateInstance( type, new object[]{ count } ) as Array;
+				context.Stack(array);
 			
 				int i = 0;
 				foreach(XmlNode node in xml.ChildNodes)
