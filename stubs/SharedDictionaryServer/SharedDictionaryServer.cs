@@ -21,18 +21,30 @@ namespace GroupLab.Networking
 
 		public static void Main(string[] args)
 		{
-			int port = args.Length > 0 ? int.Parse(args[0]) : 5000;
+			int port = new SharedDictionaryServer().Listen(args.Length > 0 ? int.Parse(args[0]) : 5000);
+			Console.WriteLine("Shared dictionary server listening on 127.0.0.1:" + port);
+			Thread.Sleep(Timeout.Infinite);
+		}
+
+		/// <summary>
+		/// Listens on 127.0.0.1 in the background (port 0 takes a free port) and returns the port.
+		/// </summary>
+		public int Listen(int port)
+		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
-			Console.WriteLine("Shared dictionary server listening on 127.0.0.1:" + port);
-			SharedDictionaryServer server = new SharedDictionaryServer();
-			while (true)
+			Thread thread = new Thread(delegate()
 			{
-				TcpClient client = listener.AcceptTcpClient();
-				Thread thread = new Thread(new ParameterizedThreadStart(server.Serve));
-				thread.IsBackground = true;
-				thread.Start(client);
-			}
+				while (true)
+				{
+					Thread serve = new Thread(new ParameterizedThreadStart(Serve));
+					serve.IsBackground = true;
+					serve.Start(listener.AcceptTcpClient());
+				}
+			});
+			thread.IsBackground = true;
+			thread.Start();
+			return ((IPEndPoint)listener.LocalEndpoint).Port;
 		}
 
 		private void Serve(object state)

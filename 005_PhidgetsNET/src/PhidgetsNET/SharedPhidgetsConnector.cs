@@ -124,7 +124,9 @@ namespace PhidgetsNET
 				string OutStr = " ," + serial + "\n";
 				Byte[] outBuffer = System.Text.Encoding.ASCII.GetBytes(OutStr);
 				Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-				IPAddress broad = IPAddress.Parse("255.255.255.255");		//Or use 127.0.0.1 to check UDP local
+				// PHIDGETS_BROADCAST_ADDRESS points the request at another address, such as 127.0.0.1.
+				string broadcastAddress = Environment.GetEnvironmentVariable("PHIDGETS_BROADCAST_ADDRESS");
+				IPAddress broad = IPAddress.Parse(broadcastAddress != null && broadcastAddress != "" ? broadcastAddress : "255.255.255.255");
 
 				IPEndPoint EPbroad = new IPEndPoint(broad, port);
 				EndPoint EPremote = EPbroad;
