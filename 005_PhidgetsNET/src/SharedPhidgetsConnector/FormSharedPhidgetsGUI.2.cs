@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using GroupLab.Networking;
+using SharedDictionaryController;
 using GroupLab.Phidgets;
 using PJControls;
 

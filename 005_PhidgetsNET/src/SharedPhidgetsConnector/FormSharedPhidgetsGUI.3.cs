@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using GroupLab.Networking;
+using SharedDictionaryController;
 using GroupLab.Phidgets;
 using GroupLab.Phidgets.Interop;
 
@@ -17,7 +18,7 @@ namespace SharedPhidgetsConnector
 		/// caught and written out through message, so one bad board cannot stop processing of the
 		/// others.
 		/// </summary>
-		private void  updateLocalPhidgetStatus(PhidgetDevice phidgetDevice)
+		private void  updateLocalPhidgetStatus(GroupLab.Phidgets.PhidgetDevice phidgetDevice)
 		{
 			try
 			{

@@ -743,12 +743,6 @@ namespace SharedPhidgetsConnector
 			} 
 		}
 
-		struct ServoControlCommand 
-		{
-			public int serial;
-			public int position;
-			public int index;
-		}
 		public void threadExecutionServoControl() 
 		{
 			while (true) 
@@ -768,7 +762,7 @@ namespace SharedPhidgetsConnector
 							// prefix followed by the serial number. A command for a board that is
 							// not attached, or that reports itself as not attached, is dropped
 							// without retry, because the whole cache is cleared afterwards.
-							string bigkey = Constants.PHIDGET_SERVO + scc.serial;
+							string bigkey = SharedDictionaryController.Constants.PHIDGET_SERVO + scc.serialNo;
 							if (localPhidgetDeviceHashtable.ContainsKey(bigkey))
 							{
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using GroupLab.Networking;
 using GroupLab;
-using GroupLab.Phidgets;
 using Xstream.Core;
 using Xstream;
 using PhidgetsNET;
