@@ -67,9 +67,9 @@ namespace GroupLab.Networking
 				string line;
 				while ((line = reader.ReadLine()) != null)
 				{
-					string[] fields = line.Trim().Split(new char[] { ' ' }, 4);
-					if (fields.Length == 4 && fields[0] == "set")
-						Set(DictionaryProtocol.Unescape(fields[1]), fields[2], fields[3]);
+					string[] fields = line.TrimEnd('\r').Split(new char[] { ' ' }, 4);
+					if (fields.Length >= 3 && fields[0] == "set")
+						Set(DictionaryProtocol.Unescape(fields[1]), fields[2], fields.Length > 3 ? fields[3] : "");
 					else if (fields.Length >= 2 && fields[0] == "remove")
 						Remove(DictionaryProtocol.Unescape(fields[1]));
 					else if (line.Trim() != "")

@@ -712,9 +712,8 @@ namespace SharedPhidgetsConnector
 		{
 			while (true) 
 			{
-				// The lock is held through Thread.Sleep(1000), so any producer that takes this
-				// lock waits for up to a second on every cycle. Moving the sleep outside the lock
-				// changes that timing.
+				// The lock is released before Thread.Sleep(1000), so the producers, which take
+				// this lock on the form's thread, are not kept waiting while the thread sleeps.
 				lock (cachePhidgetDevices)
 				{
 					if (cachePhidgetDevices.Count > 0) 
@@ -738,8 +737,8 @@ namespace SharedPhidgetsConnector
 						this.message("Thread finished!");
                   
 					}    
-					Thread.Sleep(1000);
 				}
+				Thread.Sleep(1000);
 			} 
 		}
 
