@@ -50,7 +50,8 @@ namespace Tests
 			if (!File.Exists("connector-config.xml"))
 				form.Connect(url, false);
 			form.Show();
-			Assert.True(TestUtil.Wait(() => true.Equals(other[Kit + "attached"])));
+			foreach (string board in new string[] { Kit, "/sharedphidgets/phidgetservo/555/", "/sharedphidgets/phidgettextlcd/77/" })
+				Assert.True(TestUtil.Wait(() => true.Equals(other[board + "attached"])));
 			return form;
 		}
 
@@ -89,26 +90,26 @@ namespace Tests
 		public void MetadataIsSavedAndReadBack()
 		{
 			Start();
-			Field<TabControl>(form, "tabControl1").SelectedIndex = 4;
-			ListView devices = Field<ListView>(form, "listViewMetadataDevices");
-			Assert.True(TestUtil.Wait(() => devices.Items.Count == 3));
-			ListViewItem kit = null;
-			foreach (ListViewItem item in devices.Items)
-				if (item.Text == "phidgetinterfacekit") kit = item;
-			kit.Selected = true;
+			SelectKitOnMetadataPage();
 			Assert.True(TestUtil.Wait(() => Field<Label>(form, "labelDMserial").Text == "1234"));
 			form.AddMetadataEntry("room", "lab 2");
 			Assert.True(TestUtil.Wait(() => "lab 2".Equals(other[Kit + "metadata/room"])));
 
 			Start();
-			Field<TabControl>(form, "tabControl1").SelectedIndex = 4;
-			devices = Field<ListView>(form, "listViewMetadataDevices");
-			foreach (ListViewItem item in devices.Items)
-				item.Selected = item.Text == "phidgetinterfacekit";
+			SelectKitOnMetadataPage();
 			ListView pairs = Field<ListView>(form, "listViewMetadata");
 			Assert.True(TestUtil.Wait(() => pairs.Items.Count == 1));
 			Assert.Equal("room", pairs.Items[0].Text);
 			Assert.Equal("lab 2", pairs.Items[0].SubItems[1].Text);
+		}
+
+		private void SelectKitOnMetadataPage()
+		{
+			Field<TabControl>(form, "tabControl1").SelectedIndex = 4;
+			ListView devices = Field<ListView>(form, "listViewMetadataDevices");
+			Assert.True(TestUtil.Wait(() => devices.Created && devices.Items.Count == 3));
+			foreach (ListViewItem item in devices.Items)
+				item.Selected = item.Text == "phidgetinterfacekit";
 		}
 
 		[Fact]

@@ -48,6 +48,9 @@ namespace GroupLab.Phidgets.Interop
 			}
 		}
 
+		/// <summary>
+		/// The boards attached now; the caller locks the bus to subscribe without missing one.
+		/// </summary>
 		public PhidgetDevice[] Attached()
 		{
 			ArrayList list = new ArrayList();
@@ -83,7 +86,10 @@ namespace GroupLab.Phidgets.Interop
 						continue;
 					try
 					{
-						Apply(pending.Trim());
+						lock (this)
+						{
+							Apply(pending.Trim());
+						}
 					}
 					catch (Exception ex)
 					{

@@ -65,9 +65,12 @@ namespace GroupLab.Phidgets
 				bus = Bus.Current();
 				if (bus == null)
 					return;
-				foreach (PhidgetDevice device in bus.Attached())
-					bus_Event("attach", device, null);
-				bus.Event += new BusEventHandler(bus_Event);
+				lock (bus)
+				{
+					foreach (PhidgetDevice device in bus.Attached())
+						bus_Event("attach", device, null);
+					bus.Event += new BusEventHandler(bus_Event);
+				}
 			}
 		}
 
