@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using GroupLab.Networking;
 using SharedPhidgetsConnector;
@@ -55,11 +54,6 @@ namespace Tests
 			return form;
 		}
 
-		private static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-		}
-
 		[Fact]
 		public void PublishesLocalBoardsAndFollowsTheirSensors()
 		{
@@ -91,13 +85,13 @@ namespace Tests
 		{
 			Start();
 			SelectKitOnMetadataPage();
-			Assert.True(TestUtil.Wait(() => Field<Label>(form, "labelDMserial").Text == "1234"));
+			Assert.True(TestUtil.Wait(() => TestUtil.Field<Label>(form, "labelDMserial").Text == "1234"));
 			form.AddMetadataEntry("room", "lab 2");
 			Assert.True(TestUtil.Wait(() => "lab 2".Equals(other[Kit + "metadata/room"])));
 
 			Start();
 			SelectKitOnMetadataPage();
-			ListView pairs = Field<ListView>(form, "listViewMetadata");
+			ListView pairs = TestUtil.Field<ListView>(form, "listViewMetadata");
 			Assert.True(TestUtil.Wait(() => pairs.Items.Count == 1));
 			Assert.Equal("room", pairs.Items[0].Text);
 			Assert.Equal("lab 2", pairs.Items[0].SubItems[1].Text);
@@ -105,8 +99,8 @@ namespace Tests
 
 		private void SelectKitOnMetadataPage()
 		{
-			Field<TabControl>(form, "tabControl1").SelectedIndex = 4;
-			ListView devices = Field<ListView>(form, "listViewMetadataDevices");
+			TestUtil.Field<TabControl>(form, "tabControl1").SelectedIndex = 4;
+			ListView devices = TestUtil.Field<ListView>(form, "listViewMetadataDevices");
 			Assert.True(TestUtil.Wait(() => devices.Created && devices.Items.Count == 3));
 			foreach (ListViewItem item in devices.Items)
 				item.Selected = item.Text == "phidgetinterfacekit";
@@ -120,26 +114,26 @@ namespace Tests
 			server.Listen(port);
 			server.Command("attach 1 4321 100");
 			Start();
-			TabControl tabs = Field<TabControl>(form, "tabControl1");
+			TabControl tabs = TestUtil.Field<TabControl>(form, "tabControl1");
 			tabs.SelectedIndex = 1;
-			Field<TextBox>(form, "textBoxAddID").Text = "lab";
-			Field<Button>(form, "buttonAdd").PerformClick();
-			Field<TextBox>(form, "textBoxIP").Text = "127.0.0.1";
-			Field<TextBox>(form, "textBoxPort").Text = "" + port;
-			Field<TextBox>(form, "textBoxPassword").Text = "pw";
-			Button connect = Field<Button>(form, "buttonWSConnect");
+			TestUtil.Field<TextBox>(form, "textBoxAddID").Text = "lab";
+			TestUtil.Field<Button>(form, "buttonAdd").PerformClick();
+			TestUtil.Field<TextBox>(form, "textBoxIP").Text = "127.0.0.1";
+			TestUtil.Field<TextBox>(form, "textBoxPort").Text = "" + port;
+			TestUtil.Field<TextBox>(form, "textBoxPassword").Text = "pw";
+			Button connect = TestUtil.Field<Button>(form, "buttonWSConnect");
 			connect.PerformClick();
-			ListView boards = Field<ListView>(form, "listViewPhidgets");
+			ListView boards = TestUtil.Field<ListView>(form, "listViewPhidgets");
 			Assert.True(TestUtil.Wait(() => boards.Items.Count > 0 && boards.Items[boards.Items.Count - 1].SubItems[1].Text == "4321"));
 			Assert.True(TestUtil.Wait(() => true.Equals(other["/sharedphidgets/PhidgetInterfaceKit/4321/attached"])));
 			connect.PerformClick();
 			tabs.SelectedIndex = 5;
-			Field<Button>(form, "buttonSaveConfig").PerformClick();
+			TestUtil.Field<Button>(form, "buttonSaveConfig").PerformClick();
 
 			Start();
-			Assert.Equal(url, Field<TextBox>(form, "textBoxSharedDictionary").Text);
-			Assert.Equal("lab", Field<ListBox>(form, "listBoxServers").Items[0]);
-			Assert.Equal("" + port, Field<TextBox>(form, "textBoxPort").Text);
+			Assert.Equal(url, TestUtil.Field<TextBox>(form, "textBoxSharedDictionary").Text);
+			Assert.Equal("lab", TestUtil.Field<ListBox>(form, "listBoxServers").Items[0]);
+			Assert.Equal("" + port, TestUtil.Field<TextBox>(form, "textBoxPort").Text);
 		}
 	}
 }
