@@ -335,29 +335,27 @@ namespace SharedPhidgetsMapsController
 		}
 
 		/// <summary>
-		/// Removes the marker nearest to the right click, within a few pixels.
+		/// Removes a marker within a few pixels of the right click.
 		/// </summary>
 		private void menuItemRemove_Click(object sender, System.EventArgs e)
 		{
-			int reach = Math.Max(staticPointSizeRadius, 6);
-			foreach (SensorLocator locator in sensorLocators)
+			foreach (SensorLocator locator in new ArrayList(sensorLocators))
 			{
-				if (Math.Abs(locator.x - mousePosition.x) <= reach && Math.Abs(locator.y - mousePosition.y) <= reach)
-				{
+				if (IsUnderMouse(locator.x, locator.y))
 					sensorLocators.Remove(locator.id);
-					pictureBox1.Invalidate();
-					return;
-				}
 			}
-			foreach (PhidgetLocator locator in phidgetLocators)
+			foreach (PhidgetLocator locator in new ArrayList(phidgetLocators))
 			{
-				if (Math.Abs(locator.x - mousePosition.x) <= reach && Math.Abs(locator.y - mousePosition.y) <= reach)
-				{
+				if (IsUnderMouse(locator.x, locator.y))
 					phidgetLocators.Remove(locator.id);
-					pictureBox1.Invalidate();
-					return;
-				}
 			}
+			pictureBox1.Invalidate();
+		}
+
+		private bool IsUnderMouse(int x, int y)
+		{
+			int reach = Math.Max(staticPointSizeRadius, 6);
+			return Math.Abs(x - mousePosition.x) <= reach && Math.Abs(y - mousePosition.y) <= reach;
 		}
 
 		private void menuItemOpenMap_Click(object sender, System.EventArgs e)

@@ -39,15 +39,10 @@ namespace GroupLab.Phidgets
 		}
 	}
 
-	public class Sensor
+	public class Sensor : BoardItem
 	{
-		private PhidgetDevice device;
-		private int index;
-
-		internal Sensor(PhidgetDevice device, int index)
+		internal Sensor(PhidgetDevice device, int index) : base(device, index)
 		{
-			this.device = device;
-			this.index = index;
 		}
 
 		public int Value
@@ -109,15 +104,10 @@ namespace GroupLab.Phidgets
 
 	public delegate void ServoEventHandler(object sender, ServoEventArgs e);
 
-	public class ServoMotor
+	public class ServoMotor : BoardItem
 	{
-		private PhidgetDevice device;
-		private int index;
-
-		internal ServoMotor(PhidgetDevice device, int index)
+		internal ServoMotor(PhidgetDevice device, int index) : base(device, index)
 		{
-			this.device = device;
-			this.index = index;
 		}
 
 		public float Position
@@ -197,15 +187,10 @@ namespace GroupLab.Phidgets
 
 	public delegate void EncoderPositionChangeEventHandler(object sender, EncoderPositionChangeEventArgs e);
 
-	public class EncoderInput
+	public class EncoderInput : BoardItem
 	{
-		private PhidgetDevice device;
-		private int index;
-
-		internal EncoderInput(PhidgetDevice device, int index)
+		internal EncoderInput(PhidgetDevice device, int index) : base(device, index)
 		{
-			this.device = device;
-			this.index = index;
 		}
 
 		public int Position
@@ -242,15 +227,10 @@ namespace GroupLab.Phidgets
 		}
 	}
 
-	public class Motor
+	public class Motor : BoardItem
 	{
-		private PhidgetDevice device;
-		private int index;
-
-		internal Motor(PhidgetDevice device, int index)
+		internal Motor(PhidgetDevice device, int index) : base(device, index)
 		{
-			this.device = device;
-			this.index = index;
 		}
 
 		public int Speed

@@ -93,18 +93,27 @@ namespace GroupLab.Phidgets
 		}
 	}
 
-	/// <summary>One of a board's inputs or outputs.</summary>
-	public class BitState
+	/// <summary>One value of a board, by its index.</summary>
+	public class BoardItem
 	{
-		private PhidgetDevice device;
-		private string kind;
-		private int index;
+		internal PhidgetDevice device;
+		internal int index;
 
-		internal BitState(PhidgetDevice device, string kind, int index)
+		internal BoardItem(PhidgetDevice device, int index)
 		{
 			this.device = device;
-			this.kind = kind;
 			this.index = index;
+		}
+	}
+
+	/// <summary>One of a board's inputs or outputs.</summary>
+	public class BitState : BoardItem
+	{
+		private string kind;
+
+		internal BitState(PhidgetDevice device, string kind, int index) : base(device, index)
+		{
+			this.kind = kind;
 		}
 
 		public bool State
