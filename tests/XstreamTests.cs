@@ -1,49 +1,43 @@
-using System.Collections;
+using SharedPhidgetsConnector;
 using Xstream.Core;
 using Xunit;
 
 namespace Tests
 {
-	public class Pair
-	{
-		public string key;
-		public string val;
-	}
-
-	public class Holder
-	{
-		public Pair first;
-		public Pair second;
-		public ArrayList list = new ArrayList();
-		public Hashtable table = new Hashtable();
-		public object boxed;
-	}
-
 	public class XstreamTests
 	{
-		[Fact]
-		public void ObjectsListsAndTablesRoundTrip()
+		private static MetadataPair Pair(string key, string val)
 		{
-			Pair shared = new Pair();
-			shared.key = "room";
-			shared.val = "a b <&>";
-			Holder holder = new Holder();
-			holder.first = shared;
-			holder.second = shared;
-			holder.list.Add(shared);
-			holder.list.Add(3);
-			holder.table["k"] = shared;
-			holder.boxed = 2.5;
+			MetadataPair pair = new MetadataPair();
+			pair.key = key;
+			pair.val = val;
+			return pair;
+		}
+
+		[Fact]
+		public void MetadataSurvivesXmlWithSharedObjects()
+		{
+			Metadata metadata = new Metadata();
+			MetadataEntry kit = new MetadataEntry("phidgetinterfacekit", "1234");
+			MetadataPair room = Pair("room", "lab <2> & hall");
+			kit.MetadataEntries.Add(room);
+			kit.MetadataEntries.Add(Pair("owner", ""));
+			MetadataEntry servo = new MetadataEntry("phidgetservo", "555");
+			servo.MetadataEntries.Add(room);
+			metadata.DeviceEntries.Add(kit.Key, kit);
+			metadata.DeviceEntries.Add(servo.Key, servo);
 
 			XStream xstream = new XStream();
-			Holder back = (Holder)xstream.FromXml(xstream.ToXml(holder));
+			Metadata back = (Metadata)xstream.FromXml(xstream.ToXml(metadata));
 
-			Assert.Equal("a b <&>", back.first.val);
-			Assert.Same(back.first, back.second);
-			Assert.Same(back.first, back.list[0]);
-			Assert.Equal(3, back.list[1]);
-			Assert.Same(back.first, back.table["k"]);
-			Assert.Equal(2.5, back.boxed);
+			MetadataEntry kitBack = (MetadataEntry)back.DeviceEntries["phidgetinterfacekit1234"];
+			MetadataEntry servoBack = (MetadataEntry)back.DeviceEntries["phidgetservo555"];
+			Assert.Equal(2, back.DeviceEntries.Count);
+			Assert.Equal("1234", kitBack.Serial);
+			Assert.Equal("lab <2> & hall", ((MetadataPair)kitBack.MetadataEntries[0]).val);
+			Assert.Equal("owner", ((MetadataPair)kitBack.MetadataEntries[1]).key);
+			Assert.Equal("", ((MetadataPair)kitBack.MetadataEntries[1]).val);
+			Assert.Same(kitBack.MetadataEntries[0], servoBack.MetadataEntries[0]);
 		}
 
 		[Fact]
