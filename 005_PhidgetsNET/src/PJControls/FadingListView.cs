@@ -11,7 +11,7 @@ namespace PJControls
 	/// </summary>
 	public class FadingListView : ListView
 	{
-		private delegate void ItemDelegate(ListViewItem item);
+		private delegate void MarkDelegate(ListViewItem item, Color color, bool add);
 
 		private Color addColor = Color.Green;
 		private Color changeColor = Color.Green;
@@ -53,37 +53,31 @@ namespace PJControls
 
 		public void AddItem(ListViewItem item)
 		{
-			if (InvokeRequired)
-			{
-				BeginInvoke(new ItemDelegate(AddItem), new object[] { item });
-				return;
-			}
-			Items.Add(item);
-			Fade(item, addColor);
+			Mark(item, addColor, true);
 		}
 
 		public void ChangeItemAttach(ListViewItem item)
 		{
-			if (InvokeRequired)
-			{
-				BeginInvoke(new ItemDelegate(ChangeItemAttach), new object[] { item });
-				return;
-			}
-			Fade(item, changeColor);
+			Mark(item, changeColor, false);
 		}
 
 		public void ChangeItemDetach(ListViewItem item)
 		{
-			if (InvokeRequired)
-			{
-				BeginInvoke(new ItemDelegate(ChangeItemDetach), new object[] { item });
-				return;
-			}
-			Fade(item, deleteColor);
+			Mark(item, deleteColor, false);
 		}
 
-		private void Fade(ListViewItem item, Color color)
+		/// <summary>
+		/// Adds the item where asked and starts its fade from the colour, on the list's thread.
+		/// </summary>
+		private void Mark(ListViewItem item, Color color, bool add)
 		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new MarkDelegate(Mark), new object[] { item, color, add });
+				return;
+			}
+			if (add)
+				Items.Add(item);
 			fading[item] = new ColorTransform(color, BackColor, fadingTime);
 			item.BackColor = color;
 			timer.Enabled = true;

@@ -56,9 +56,9 @@ namespace GroupLab.Phidgets
 			set
 			{
 				if (device != null)
-					device.Changed -= new ValueChangeHandler(device_Changed);
+					device.Changed -= new ValueChangeHandler(OnChange);
 				device = value;
-				device.Changed += new ValueChangeHandler(device_Changed);
+				device.Changed += new ValueChangeHandler(OnChange);
 				if (device.Attached)
 					Raise(delegate { if (Attach != null) Attach(this, EventArgs.Empty); });
 			}
@@ -85,11 +85,6 @@ namespace GroupLab.Phidgets
 		/// <summary>Called with each change of the board's values.</summary>
 		internal virtual void OnChange(string kind, int index, object value)
 		{
-		}
-
-		private void device_Changed(string kind, int index, object value)
-		{
-			OnChange(kind, index, value);
 		}
 	}
 

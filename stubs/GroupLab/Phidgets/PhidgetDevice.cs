@@ -39,8 +39,6 @@ namespace GroupLab.Phidgets
 			}
 			for (int i = 0; i < kinds.Length; i++)
 				this.counts[kinds[i]] = i < counts.Length ? counts[i] : 0;
-			if (name == "PhidgetMotorControl")
-				this.counts["acceleration"] = this.counts["torque"] = this.counts["speed"];
 		}
 
 		public string Name { get { return name; } }
