@@ -128,10 +128,12 @@ namespace Tests
 			PhidgetEncoder encoder = Open(new PhidgetEncoder(), 7, 61);
 			List<string> events = new List<string>();
 			encoder.InputChange += (s, e) => events.Add("input " + e.getIndex());
-			encoder.PositionChange += (s, e) => events.Add("position " + e.getIndex());
+			encoder.PositionChange += (s, e) => events.Add("position " + e.getIndex() + " " + e.getEncoderDisplacement() + " " + e.getTime());
 			server.Command("data 61 0,1,0,0,50,200");
 			Assert.True(TestUtil.Wait(() => encoder.GetEncoderPosition(0) == 200));
-			Assert.Equal(new[] { "input 1", "position 0" }, events.ToArray());
+			server.Command("data 61 0,1,0,0,80,150");
+			Assert.True(TestUtil.Wait(() => encoder.GetEncoderPosition(0) == 150));
+			Assert.Equal(new[] { "input 1", "position 0 200 50", "position 0 -50 30" }, events.ToArray());
 		}
 
 		[Fact]
@@ -167,6 +169,7 @@ namespace Tests
 			PhidgetPHSensor ph = Open(new PhidgetPHSensor(), 11, 92);
 			PhidgetAccelerometer accelerometer = Open(new PhidgetAccelerometer(), 12, 93);
 			List<string> events = new List<string>();
+			weight.SetUseImperial(true);
 			weight.WeightChange += (s, e) => events.Add("weight " + e.getWeight());
 			ph.PHChange += (s, e) => events.Add("ph " + e.getPH());
 			accelerometer.AccelerationChange += (s, e) => events.Add("axis " + e.getIndex() + " " + e.getAcceleration());
@@ -174,7 +177,7 @@ namespace Tests
 			server.Command("data 92 7");
 			server.Command("data 93 0.5,-0.25");
 			Assert.True(TestUtil.Wait(() => events.Count == 4));
-			Assert.Contains("weight 12.5", events);
+			Assert.Contains("weight 27.55775", events);
 			Assert.Contains("ph 7", events);
 			Assert.Contains("axis 1 -0.25", events);
 			Assert.Equal(2, accelerometer.GetNumAxis());

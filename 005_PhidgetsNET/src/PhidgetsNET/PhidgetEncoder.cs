@@ -257,7 +257,7 @@ namespace PhidgetsNET
                 tempST = int.Parse(dataArray[numInputs + (2 * ctr) + 1]);
 				if (tempEnc != this.encoderPosition[ctr])
 				{
-					OnPositionChange(new PositionChangeEventArgs(ctr, this.encoderTimeStamp[ctr], this.encoderPosition[ctr]));
+					OnPositionChange(new PositionChangeEventArgs(ctr, tempST - this.encoderTimeStamp[ctr], tempEnc - this.encoderPosition[ctr]));
 				}
 				// Position and time stamp are stored after the event has been raised, so
 				// GetEncoderPosition inside a handler still returns the earlier position.

@@ -76,13 +76,13 @@ namespace PhidgetsNET {
 
 		#region phidget methods
 		/// <summary>
-		/// When imperial is on, the reading is returned as value*1.8+32; for example, 10 becomes
-		/// 50.
+		/// When imperial is on, the reading in kilograms is returned in pounds (x 2.20462); for
+		/// example, 10 becomes 22.0462.
 		/// </summary>
 		public double GetWeight(){
 			
 			double tempweight = this.Weight;
-			if(this.stateImperial) tempweight = tempweight*1.8+32.0;
+			if(this.stateImperial) tempweight = tempweight*2.20462;
 			return tempweight;
 		}
 		public double GetWeightChangeTrigger(){
@@ -123,7 +123,7 @@ namespace PhidgetsNET {
 			double tempw;
 			if(tempweight<=this.lastweight-this.WeightChangeTrigger || tempweight>=this.lastweight+this.WeightChangeTrigger){
 				tempw = tempweight;
-				if(this.stateImperial) tempw = tempweight*1.8+32.0;
+				if(this.stateImperial) tempw = tempweight*2.20462;
 				OnWeightChange(new WeightChangeEventArgs(tempw));
 				// lastweight stays in raw units so that the test is unaffected by the imperial
 				// setting.

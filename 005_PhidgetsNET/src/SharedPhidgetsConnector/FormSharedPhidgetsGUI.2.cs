@@ -638,7 +638,7 @@ namespace SharedPhidgetsConnector
 			int serialNo = phidget.GetSerialNumber();
 			lock(cachePhidgetDevices)
 			{
-				cachePhidgetDevices.Add(phidget.GetDeviceType()+serialNo, phidget);
+				cachePhidgetDevices[phidget.GetDeviceType()+serialNo] = phidget;
 			}
 		}
 
@@ -650,7 +650,7 @@ namespace SharedPhidgetsConnector
 			int serialNo = phidget.GetSerialNumber();
 			lock(cachePhidgetDevices)
 			{
-				cachePhidgetDevices.Add(phidget.GetDeviceType()+serialNo, phidget);
+				cachePhidgetDevices[phidget.GetDeviceType()+serialNo] = phidget;
 			}
 		}
 		private void phidgetManager_Error(object sender, PhidgetsNET.ErrorEventArgs e)
