@@ -69,6 +69,7 @@ namespace Tests
 		public void CommandsFromTheDictionaryReachTheBoards()
 		{
 			Start();
+			other["/sharedphidgets/phidgetservo/555/setservoposition/7"] = 45f;
 			other["/sharedphidgets/phidgetservo/555/setservoposition/0"] = 90f;
 			Assert.True(TestUtil.Wait(() => 90f.Equals(other["/sharedphidgets/phidgetservo/555/servoposition/0"])));
 			Assert.Contains("PhidgetServo 555: position/0 set to 90", console.ToString());
@@ -119,9 +120,15 @@ namespace Tests
 			TestUtil.Field<TextBox>(form, "textBoxAddID").Text = "lab";
 			TestUtil.Field<Button>(form, "buttonAdd").PerformClick();
 			TestUtil.Field<TextBox>(form, "textBoxIP").Text = "127.0.0.1";
-			TestUtil.Field<TextBox>(form, "textBoxPort").Text = "" + port;
+			TestUtil.Field<TextBox>(form, "textBoxPort").Text = "";
 			TestUtil.Field<TextBox>(form, "textBoxPassword").Text = "pw";
 			Button connect = TestUtil.Field<Button>(form, "buttonWSConnect");
+			connect.PerformClick();
+			Assert.True(connect.Enabled);
+			TestUtil.Field<TextBox>(form, "textBoxPort").Text = "" + TestUtil.FreePort();
+			connect.PerformClick();
+			Assert.Equal("Not connected", TestUtil.Field<Label>(form, "labelWSConnected").Text);
+			TestUtil.Field<TextBox>(form, "textBoxPort").Text = "" + port;
 			connect.PerformClick();
 			ListView boards = TestUtil.Field<ListView>(form, "listViewPhidgets");
 			Assert.True(TestUtil.Wait(() => boards.Items.Count > 0 && boards.Items[boards.Items.Count - 1].SubItems[1].Text == "4321"));

@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using PhidgetsNET;
 using Xunit;
+using static System.FormattableString;
 
 namespace Tests
 {
@@ -14,16 +19,21 @@ namespace Tests
 		private int port = TestUtil.FreePort();
 		private List<Phidget> opened = new List<Phidget>();
 		private StringWriter console = TestUtil.CaptureConsole();
+		private CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 
+		/// <summary>The tests and the threads they start run under a culture that writes 0,5.</summary>
 		public PhidgetsNETTests()
 		{
 			server.Listen(port);
+			CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 		}
 
 		public void Dispose()
 		{
 			foreach (Phidget phidget in opened)
 				phidget.Close();
+			CultureInfo.DefaultThreadCurrentCulture = null;
+			Thread.CurrentThread.CurrentCulture = culture;
 		}
 
 		/// <summary>Attaches a device of the row and opens the object on it by IP.</summary>
@@ -91,9 +101,9 @@ namespace Tests
 		{
 			PhidgetServo servo = Open(new PhidgetServo(), 3, 31);
 			Assert.Equal(4, servo.GetNumMotors());
-			servo.SetMotorPosition(1, 90);
-			AssertCommand(31, "3,1,90");
-			Assert.Equal(90, servo.GetMotorPosition(1));
+			servo.SetMotorPosition(1, 90.5);
+			AssertCommand(31, "3,1,90.5");
+			Assert.Equal(90.5, servo.GetMotorPosition(1));
 		}
 
 		[Fact]
@@ -157,9 +167,9 @@ namespace Tests
 			sensor.SetUseImperial(true);
 			double reported = 0;
 			sensor.TemperatureChange += (s, e) => { if (e.getIndex() == 0) reported = e.getTemperature(); };
-			server.Command("data 81 25,20,20,20");
+			server.Command("data 81 25,20.5,20,20");
 			Assert.True(TestUtil.Wait(() => reported == 77));
-			Assert.Equal(68, sensor.GetTemperature(1));
+			Assert.Equal(68.9, sensor.GetTemperature(1), 9);
 		}
 
 		[Fact]
@@ -170,15 +180,15 @@ namespace Tests
 			PhidgetAccelerometer accelerometer = Open(new PhidgetAccelerometer(), 12, 93);
 			List<string> events = new List<string>();
 			weight.SetUseImperial(true);
-			weight.WeightChange += (s, e) => events.Add("weight " + e.getWeight());
-			ph.PHChange += (s, e) => events.Add("ph " + e.getPH());
-			accelerometer.AccelerationChange += (s, e) => events.Add("axis " + e.getIndex() + " " + e.getAcceleration());
+			weight.WeightChange += (s, e) => events.Add(Invariant($"weight {e.getWeight()}"));
+			ph.PHChange += (s, e) => events.Add(Invariant($"ph {e.getPH()}"));
+			accelerometer.AccelerationChange += (s, e) => events.Add(Invariant($"axis {e.getIndex()} {e.getAcceleration()}"));
 			server.Command("data 91 12.5");
-			server.Command("data 92 7");
+			server.Command("data 92 7.5");
 			server.Command("data 93 0.5,-0.25");
 			Assert.True(TestUtil.Wait(() => events.Count == 4));
 			Assert.Contains("weight 27.55775", events);
-			Assert.Contains("ph 7", events);
+			Assert.Contains("ph 7.5", events);
 			Assert.Contains("axis 1 -0.25", events);
 			Assert.Equal(2, accelerometer.GetNumAxis());
 		}
@@ -199,6 +209,7 @@ namespace Tests
 			missing.OpenRemoteIP("127.0.0.1", port, 102, Password);
 			Assert.True(TestUtil.Wait(() => codes.Contains(10)));
 			Assert.False(kit.IsAttached());
+			Assert.Equal(1, new PhidgetInterfaceKit().OpenRemoteIP("127.0.0.1", TestUtil.FreePort(), 101, Password));
 		}
 
 		[Fact]
@@ -212,6 +223,16 @@ namespace Tests
 			Assert.True(TestUtil.Wait(() => servo.IsAttached()));
 			Assert.Equal("127.0.0.1", servo.GetServerAddress());
 			Assert.Equal(777, servo.GetServerID());
+
+			using (UdpClient silent = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+			{
+				int result = -1;
+				Thread open = new Thread(() => result = new PhidgetServo().OpenRemote(777, ((IPEndPoint)silent.Client.LocalEndPoint).Port, 111, Password));
+				open.IsBackground = true;
+				open.Start();
+				Assert.True(open.Join(15000));
+				Assert.Equal(1, result);
+			}
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Xml;
 using SharedPhidgetsConnector;
 using Xstream.Core;
 using Xunit;
@@ -38,6 +39,20 @@ namespace Tests
 			Assert.Equal("owner", ((MetadataPair)kitBack.MetadataEntries[1]).key);
 			Assert.Equal("", ((MetadataPair)kitBack.MetadataEntries[1]).val);
 			Assert.Same(kitBack.MetadataEntries[0], servoBack.MetadataEntries[0]);
+		}
+
+		[Fact]
+		public void SharedArraysAndDocumentsSurviveXml()
+		{
+			XStream xstream = new XStream();
+			object[] shared = { "a", "b" };
+			object[] back = (object[])xstream.FromXml(xstream.ToXml(new object[] { shared, shared, "c" }));
+			Assert.Same(back[0], back[1]);
+			Assert.Equal("c", back[2]);
+
+			XmlDocument document = new XmlDocument();
+			document.LoadXml("<note><![CDATA[a <b> c]]></note>");
+			Assert.Equal(document.OuterXml, ((XmlDocument)xstream.FromXml(xstream.ToXml(document))).OuterXml);
 		}
 
 		[Fact]

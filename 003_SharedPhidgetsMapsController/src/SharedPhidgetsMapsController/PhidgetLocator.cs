@@ -17,7 +17,7 @@ namespace SharedPhidgetsMapsController
 		public string id;
 		// Form parent
 		private Form1 parent;
-		private Subscription subscription;
+		internal Subscription subscription;
 
 		public PhidgetLocator(int x, int y, string type, string serial, SharedDictionary dictionary, Form1 parent, string id)
 		{
@@ -110,7 +110,11 @@ namespace SharedPhidgetsMapsController
 				}
 
 				if (locatorRemove != null)
+				{
 					this.List.Remove(locatorRemove);
+					// A removed marker no longer follows its keys.
+					locatorRemove.subscription.Enabled = false;
+				}
 			}
 		}
 		/// <summary>

@@ -24,7 +24,7 @@ namespace SharedPhidgetsMapsController
 		public string id;
 		// Form parent
 		private Form1 parent;
-		private Subscription subscription;
+		internal Subscription subscription;
 
 		public SensorLocator(int x, int y, string serial, string port, SharedDictionary dictionary, Form1 parent, string id)
 		{
@@ -70,7 +70,7 @@ namespace SharedPhidgetsMapsController
 		}
 		private void subscription_Notified(object sender, SubscriptionEventArgs e)
 		{
-			if (e.Reason == SubscriptionNotification.Removed && e.Reason == SubscriptionNotification.Error && e.Value == null)
+			if (e.Reason == SubscriptionNotification.Removed || e.Reason == SubscriptionNotification.Error || e.Value == null)
 				return;
 
 			if (e.Reason == SubscriptionNotification.Created || e.Reason == SubscriptionNotification.Changed)
@@ -120,7 +120,11 @@ namespace SharedPhidgetsMapsController
 				}
 
 				if (locatorRemove != null)
+				{
 					this.List.Remove(locatorRemove);
+					// A removed marker no longer follows its key.
+					locatorRemove.subscription.Enabled = false;
+				}
 			}
 		}
 		/// <summary>

@@ -65,7 +65,8 @@ namespace PhidgetsNET
 
 		public ArrayList getPhidgets()
 		{
-			// Returns the live list, not a copy. The reader thread adds to it and removes from it.
+			// Returns the live list, not a copy. The reader thread adds to it and removes from it
+			// while it holds the list's lock.
 			return this.phidgets;
 		}
 
@@ -99,12 +100,14 @@ namespace PhidgetsNET
 				case (int)NetworkUtils.NETWORK_COMMANDS.R_ATTACH:
 					// Added before the event is raised, so Attach handlers already see it in
 					// getPhidgets.
-					this.phidgets.Add(temp);
+					lock (this.phidgets)
+						this.phidgets.Add(temp);
 					temp.SetAttached(true);
 					OnAttach(new AttachEventArgs(temp));
 					break;
 				case (int)NetworkUtils.NETWORK_COMMANDS.R_DETACH:
-					this.phidgets.Remove(temp);
+					lock (this.phidgets)
+						this.phidgets.Remove(temp);
 					temp.SetAttached(false);
 					OnDetach(new DetachEventArgs(temp));
 					break;
@@ -118,12 +121,15 @@ namespace PhidgetsNET
 		{
 			Phidget temp;
 			string _string = "";
-			foreach (object o in this.phidgets)
+			lock (this.phidgets)
 			{
-				temp = (Phidget)o;
-				// One line per device in the form "type - version\n". An empty list gives an empty
-				// string.
-				_string = _string + temp.GetDeviceType() + " - " + temp.GetDeviceVersion() + "\n";
+				foreach (object o in this.phidgets)
+				{
+					temp = (Phidget)o;
+					// One line per device in the form "type - version\n". An empty list gives an
+					// empty string.
+					_string = _string + temp.GetDeviceType() + " - " + temp.GetDeviceVersion() + "\n";
+				}
 			}
 			return _string;
 		}

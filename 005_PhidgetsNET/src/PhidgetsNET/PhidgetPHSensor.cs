@@ -108,7 +108,7 @@ namespace PhidgetsNET
 		{
 			double newSensor = 0;
 			
-			newSensor = double.Parse(dataArray[1]);
+			newSensor = double.Parse(dataArray[1], System.Globalization.CultureInfo.InvariantCulture);
 			if (newSensor <= lastPH - PHChangeTrigger || newSensor >= lastPH + PHChangeTrigger)
 			{
 				OnPHChange(new PHChangeEventArgs(newSensor));

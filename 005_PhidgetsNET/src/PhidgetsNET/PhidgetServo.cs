@@ -57,7 +57,7 @@ namespace PhidgetsNET
 		}
 		public void SetMotorPosition(int Index, double Position)
 		{
-			sw.WriteLine(3 + "," + Index + "," + Position);
+			sw.WriteLine(3 + "," + Index + "," + Position.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			servoPosition[Index] = Position;
 		}
 

@@ -123,7 +123,7 @@ namespace PhidgetsNET {
 			for(int i = 0; i < this.numTempInputs;i++){
 				double temptemperature=0;
 
-				temptemperature = double.Parse(dataArray[i+1]);
+				temptemperature = double.Parse(dataArray[i+1], System.Globalization.CultureInfo.InvariantCulture);
 				double temptemp;
 				if(temptemperature<=this.lastTrigger[i]-this.TempChangeTrigger[i] || temptemperature>=this.lastTrigger[i]+this.TempChangeTrigger[i]){
 					temptemp = temptemperature;

@@ -119,7 +119,7 @@ namespace PhidgetsNET {
 
 			
 			double tempweight = 0;
-			tempweight = double.Parse(dataArray[1]);
+			tempweight = double.Parse(dataArray[1], System.Globalization.CultureInfo.InvariantCulture);
 			double tempw;
 			if(tempweight<=this.lastweight-this.WeightChangeTrigger || tempweight>=this.lastweight+this.WeightChangeTrigger){
 				tempw = tempweight;

@@ -116,14 +116,17 @@ namespace PhidgetsNET
 
 		protected int OpenRemote(int serial, int port)
 		{
-
+			Socket sock = null;
 			try
 			{
 
 				byte[] inBuffer = new byte[40];
 				string OutStr = " ," + serial + "\n";
 				Byte[] outBuffer = System.Text.Encoding.ASCII.GetBytes(OutStr);
-				Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+				sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+				sock.EnableBroadcast = true;
+				// A server that does not answer within five seconds counts as not found.
+				sock.ReceiveTimeout = 5000;
 				// PHIDGETS_BROADCAST_ADDRESS points the request at another address, such as 127.0.0.1.
 				string broadcastAddress = Environment.GetEnvironmentVariable("PHIDGETS_BROADCAST_ADDRESS");
 				IPAddress broad = IPAddress.Parse(broadcastAddress != null && broadcastAddress != "" ? broadcastAddress : "255.255.255.255");
@@ -143,18 +146,19 @@ namespace PhidgetsNET
 						String retIP = EPremote.ToString().Split(':')[0];
 						sock.Close();
 
-						initNet(retIP, port);
-						return 0;
+						return initNet(retIP, port);
 					}
 					else
 					{
 						Console.WriteLine("Got a UDP packet with the wrong serial number");
+						sock.Close();
 						return 1;
 					}
 				}
 				else
 				{
 					Console.WriteLine("Recieved an invalid UDP packet");
+					sock.Close();
 					return 1;
 				}
 
@@ -162,17 +166,18 @@ namespace PhidgetsNET
 			catch (SocketException)
 			{
 				Console.WriteLine("Problem creating UDP socket");
+				if (sock != null)
+					sock.Close();
 				return 1;
 			}
 		}
 
 		protected int OpenRemoteIP(string ip, int port)
 		{
-			initNet(ip, port);
-			return 0;
+			return initNet(ip, port);
 		}
 
-		private void initNet(string ip, int port)
+		private int initNet(string ip, int port)
 		{
 			try
 			{
@@ -187,11 +192,12 @@ namespace PhidgetsNET
 
 				this.IPAddr = ip;
 				this.Port = port;
-
+				return 0;
 			}
 			catch (Exception)
 			{
 				Console.WriteLine("Error opening socket");
+				return 1;
 			}
 		}
 
@@ -309,9 +315,11 @@ namespace PhidgetsNET
 						{
 							case 1:
 								OnError(new ErrorEventArgs(Constants.Phid_ErrorDescriptions[1], 1));
+								Close();
 								return;
 							case 2:
 								OnError(new ErrorEventArgs(Constants.Phid_ErrorDescriptions[10], 10));
+								Close();
 								return;
 							default:
 								Console.WriteLine("Got bad error");
@@ -404,8 +412,8 @@ namespace PhidgetsNET
 		//* returns true if the attributes of both phidgets are the same
 		public override bool Equals(Object comp)
 		{
-			Phidget comparable = ((Phidget)(comp));
-			if (comparable.GetSerialNumber() == this.serialNumber && comparable.GetDeviceType().Equals(this.deviceType)
+			Phidget comparable = comp as Phidget;
+			if (comparable != null && comparable.GetSerialNumber() == this.serialNumber && String.Equals(comparable.GetDeviceType(), this.deviceType)
 					&& comparable.GetDeviceVersion() == this.deviceVersion)
 				return true;
 
@@ -566,7 +574,7 @@ namespace PhidgetsNET
 
 			for (int i = 0; i < numAxis; i++)
 			{
-				acceleration = double.Parse(dataArray[1 + i]);
+				acceleration = double.Parse(dataArray[1 + i], System.Globalization.CultureInfo.InvariantCulture);
 
 				if (acceleration <= (axisLastTrigger[i] - axisChangeTrigger[i]) || acceleration >= (axisLastTrigger[i] + axisChangeTrigger[i]))
 				{

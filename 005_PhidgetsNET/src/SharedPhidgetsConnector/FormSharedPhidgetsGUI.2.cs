@@ -321,14 +321,17 @@ namespace SharedPhidgetsConnector
 			labelServerColourIndicator.BackColor = COLOR_RED;
 			labelServerColourIndicator.Text = "Disconnected";
 
-			// The manager is null until the first successful open. Its handlers are removed so
-			// that attach events stop after a close.
+			// The manager is null until the first successful open. Its handlers are removed and it
+			// is disabled, so that attach events stop after a close.
 			if (null != localPhidgetManager)
 			{
 				localPhidgetManager.Attach -= new GroupLab.Phidgets.PhidgetManagerEventHandler(localPhidgetManager_Attach);
 				localPhidgetManager.Detach -= new GroupLab.Phidgets.PhidgetManagerEventHandler(localPhidgetManager_Detach);
 				localPhidgetManager.Error -= new GroupLab.Phidgets.PhidgetErrorEventHandler(localPhidgetManager_Error);
+				localPhidgetManager.Enabled = false;
 			}
+			// OpenedExecute adds the handler again on the next open.
+			subscription.Notified -= new GroupLab.Networking.SubscriptionEventHandler(this.subscription_Notified);
 		}
 
 		private void sharedDictionary_Closed(object sender, System.EventArgs e)
@@ -550,9 +553,10 @@ namespace SharedPhidgetsConnector
 				ws.ServerLocation = textBoxLocation.Text;
 				ws.ServerOwner = textBoxOwner.Text;
 				ws.ServerPassword = textBoxPassword.Text;
-				// A port that is not an integer throws here, and nothing in this method catches
-				// it.
-				ws.ServerPort = int.Parse(textBoxPort.Text);
+				// A port that is not an integer leaves the stored port as it was.
+				int port;
+				if (int.TryParse(textBoxPort.Text, out port))
+					ws.ServerPort = port;
 				ws.ServerKeywords = textBoxKeywords.Text;
 			}
 		}
@@ -705,7 +709,7 @@ namespace SharedPhidgetsConnector
 			{
 				// Image index 1 is the attached icon and 0 the detached one, as set in the
 				// branches above.
-				ListViewItem lvi = new ListViewItem(type, 1);
+				ListViewItem lvi = new ListViewItem(type, attached ? 1 : 0);
 				lvi.SubItems.Add(""+serial);
 				lvi.SubItems.Add(""+attached);
 				lvi.SubItems.Add(ip);
@@ -713,9 +717,7 @@ namespace SharedPhidgetsConnector
 				lvi.SubItems.Add(""+version);
 				listViewPhidgets.AddItem(lvi);
 				sharedDictionary[SHAREDDICTIONARY_BASEKEY+type+"/"+serial+"/attached.transient"] = sharedDictionary.Id;
-				// A new row always publishes attached as true, whatever the attached argument
-				// says.
-				sharedDictionary[SHAREDDICTIONARY_BASEKEY+type+"/"+serial+"/attached"] = true;
+				sharedDictionary[SHAREDDICTIONARY_BASEKEY+type+"/"+serial+"/attached"] = attached;
 				addedNewDevice = true;
 			}
 

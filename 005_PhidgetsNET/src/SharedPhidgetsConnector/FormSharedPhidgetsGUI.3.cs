@@ -97,19 +97,18 @@ namespace SharedPhidgetsConnector
 				
 				if (!match)
 				{
-					// Image index 1 is used even when attached is false. A first sighting of a
-					// detached board therefore gets the attached icon and still runs the creation
-					// path, because create is set to true below either way.
-					ListViewItem listViewItem = new ListViewItem(phidgetName, 1);
+					// A first sighting of a detached board gets the detached icon and does not run
+					// the creation path.
+					ListViewItem listViewItem = new ListViewItem(phidgetName, attached ? 1 : 0);
 					listViewItem.SubItems.Add(""+serialNumber);
 					listViewItem.SubItems.Add(""+attached);
 					listViewItem.SubItems.Add(""+version);
 					listViewLocalPhidgets.AddItem(listViewItem);
-					create = true;
+					create = attached;
 				}
 				
-				// create is true for a re-attach of a listed board or for a new row. It is never
-				// true for a detach of a listed board.
+				// create is true for a re-attach of a listed board or for a new row of an attached
+				// board. It is never true for a detach.
 				if (create)
 				{
 					message("Create new local phidget "+serialNumber);

@@ -372,13 +372,12 @@ namespace SharedPhidgetsConnector
 			if(verInfoDec1 == 5 && verInfoDec2 > 0) // We are running on Windows XP or Server 2003
 			{
 				// OpenSubKey returns null if the key is missing, and GetValue returns null if the
-				// value is missing. In either case the next line throws a NullReferenceException,
-				// and this constructor is aborted.
+				// value is missing. Either way the animation stays on.
 				Microsoft.Win32.RegistryKey regKeyWindowsControl=Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop\\WindowMetrics",true);
-				object regValue= regKeyWindowsControl.GetValue("MinAnimate");
+				object regValue= regKeyWindowsControl == null ? null : regKeyWindowsControl.GetValue("MinAnimate");
 				// MinAnimate is stored as a string. A value of "0" means the user turned window
 				// minimize and restore animation off.
-				if(Convert.ToInt32(regValue.ToString()) == 0) animationDisabled = true;
+				if(regValue != null && Convert.ToInt32(regValue.ToString()) == 0) animationDisabled = true;
 				else animationDisabled = false;
 			}
 			else
@@ -601,11 +600,12 @@ namespace SharedPhidgetsConnector
 			string serial = labelDMserial.Text;
 			if (this.IsDeviceAttached(type, serial)) 
 			{
-				// Only the value key is removed here. The matching ".transient" key written by
-				// AddMetadataEntry is left in place.
+				// The value key is removed with the matching ".transient" key written by
+				// AddMetadataEntry.
 				if (sharedDictionary.Contains(FormSharedPhidgetsGUI.SHAREDDICTIONARY_BASEKEY + type + "/" + serial + "/metadata/" + valuekey))
 				{
 					sharedDictionary.Remove(FormSharedPhidgetsGUI.SHAREDDICTIONARY_BASEKEY + type + "/" + serial + "/metadata/" + valuekey);			
+					sharedDictionary.Remove(FormSharedPhidgetsGUI.SHAREDDICTIONARY_BASEKEY + type + "/" + serial + "/metadata/" + valuekey + ".transient");
 				}
 			}
 			/**
@@ -665,9 +665,8 @@ namespace SharedPhidgetsConnector
 			}
 			if (!found) 
 			{
-				// A device not yet listed is added with the green icon, because an unknown device
-				// seen here is assumed to be attached.
-				item = new ListViewItem(type, 1);
+				// A device not yet listed is added with the icon of its attached state.
+				item = new ListViewItem(type, attached ? 1 : 0);
 				item.SubItems.Add("" + serial);				
 				this.listViewMetadataDevices.Items.Add(item);
 			}
@@ -768,11 +767,17 @@ namespace SharedPhidgetsConnector
 								GroupLab.Phidgets.Servo servo = (GroupLab.Phidgets.Servo)localPhidgetDeviceHashtable[bigkey];
 								if (servo.Attached) 
 								{ 
-									// A motor index outside the servo's motor range throws on this
-									// thread. Nothing here catches it, so the worker thread would
-									// stop.
-									servo.Motors[scc.index].Position = scc.position;
-									counterActuatorControlCalls++;
+									// A motor index outside the servo's motor range, or a device
+									// error, only drops this command; the worker thread goes on.
+									try
+									{
+										servo.Motors[scc.index].Position = scc.position;
+										counterActuatorControlCalls++;
+									}
+									catch (Exception ex)
+									{
+										message(ex.ToString());
+									}
 								}
 							}
 						}    					

@@ -37,7 +37,10 @@ namespace SharedPhidgetsConnector
             else{
                 //build a webserver remote access client using the details
                 try {
-                    phidgetManager.OpenRemoteIP(ip, port, password);
+                    if (phidgetManager.OpenRemoteIP(ip, port, password) != 0) {
+                        setDisconnected();
+                        return false;
+                    }
                 }
                 catch (NullReferenceException){
                     setDisconnected();

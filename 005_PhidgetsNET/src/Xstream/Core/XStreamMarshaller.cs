@@ -49,8 +49,8 @@ namespace Xstream.Core
 
                 Type type = null;
     
-                IConverter converter = context.GetConverter(document.FirstChild, ref type);
-                return converter.FromXml(null, null, type, document.FirstChild, context);
+                IConverter converter = context.GetConverter(document.DocumentElement, ref type);
+                return converter.FromXml(null, null, type, document.DocumentElement, context);
             } catch (ConversionException) {
                 throw;
             } catch (Exception e) {

@@ -16,8 +16,9 @@ namespace Xstream.Core.Converters.Complex
             context.WriteStartTag(__type, field, xml);
 
             XmlDocument document = value as XmlDocument;
-            // The whole document is written as a single CDATA section of its OuterXml.
-            xml.WriteCData(document.OuterXml);
+            // The whole document is written as the escaped text of its OuterXml, which may hold
+            // CDATA sections of its own.
+            xml.WriteString(document.OuterXml);
 
             context.WriteEndTag(__type, field, xml);
         }                                                            
@@ -26,7 +27,7 @@ namespace Xstream.Core.Converters.Complex
             XmlDocument document = new XmlDocument();
             // With no resolver, external resources are not fetched on load.
             document.XmlResolver = null;
-            // InnerText returns the CDATA contents that ToXml wrote.
+            // InnerText returns the unescaped text that ToXml wrote, or a CDATA section's contents.
             document.LoadXml(xml.InnerText);
             return document;
         }
