@@ -25,7 +25,7 @@ namespace SharedPhidgetsConnector
         /// <summary>
         /// Connection
         ///Calls openremoteIP on the associated phidgetmanager class for the webserver
-        /// if the server being connected to is not available or doesn't exist - it catches the exception and aborts.
+        /// if the server being connected to is not available or doesn't exist - OpenRemoteIP returns 1 and it aborts.
         /// </summary>
         public bool connect()
         {
