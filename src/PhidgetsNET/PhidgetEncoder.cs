@@ -97,9 +97,9 @@ namespace PhidgetsNET
 		{
             for (int i = 0; i < 4; i++)
             {
-                physicalState[(i )] = false;
-                encoderPosition[(i )] = 0;
-                encoderTimeStamp[(i )] = 0;
+                physicalState[i] = false;
+                encoderPosition[i] = 0;
+                encoderTimeStamp[i] = 0;
             }
 		}//end constructor method
 		#endregion 
@@ -196,10 +196,7 @@ namespace PhidgetsNET
 		/// <returns></returns>
 		public bool GetInputState(int Index)
 		{
-			bool temp;
-
-			temp = this.physicalState[Index];
-			return temp;
+			return this.physicalState[Index];
 		}
 
 		/// <summary>
@@ -244,11 +241,11 @@ namespace PhidgetsNET
 				// The event fires only when a state differs from the stored one. The store happens
 				// after the event, so a handler calling GetInputState still reads the earlier
 				// value.
-				if (tempIn != this.physicalState[(ctr)])
+				if (tempIn != this.physicalState[ctr])
 				{
 					OnInputChange(new InputChangeEventArgs(ctr, tempIn));
 				}
-				this.physicalState[(ctr)] = tempIn;
+				this.physicalState[ctr] = tempIn;
 			}
 
 			for (ctr=0; ctr<numEncoders; ctr++)

@@ -117,7 +117,7 @@ namespace PhidgetsNET
 			
 			// The request is written before the watcher thread starts, so it goes out ahead of any
 			// reply handling.
-			sw.WriteLine(1 + "," + 3 + "," + serialNumber);
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.M_ATTACH + "," + 3 + "," + serialNumber);
 			System.Threading.Thread chanwatch = new System.Threading.Thread(new System.Threading.ThreadStart(run));			
 			chanwatch.Start();
 			return 0;
@@ -135,7 +135,7 @@ namespace PhidgetsNET
 			if(cond != 0)//something bad happened
 				return 1;
 			
-			sw.WriteLine(1 + "," + 3 + "," + serialNumber);
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.M_ATTACH + "," + 3 + "," + serialNumber);
 			System.Threading.Thread chanwatch = new System.Threading.Thread(new System.Threading.ThreadStart(run));			
 			chanwatch.Start();
 			return 0;
@@ -161,15 +161,13 @@ namespace PhidgetsNET
 		/// <summary>Gets the state of the digital inputs</summary>
 		public bool GetInputState(int Index)
 		{
-			bool result = inputStates[Index]; // position in array relative to other types
-			return result;
+			return inputStates[Index];
 		}
 
 		/// <summary>Gets the state of the digital outputs</summary>
 		public bool GetOutputState(int Index)
 		{
-			bool result = outputStates[Index]; // position in array relative to other types
-			return result;
+			return outputStates[Index];
 		}
 
 		/// <summary>Gets the value of the analog sensors</summary>
@@ -203,7 +201,7 @@ namespace PhidgetsNET
 			if (newVal)
 				convertedInt = 1;
 			
-			sw.WriteLine(3 + "," + Index + "," + convertedInt);
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.S_SEND + "," + Index + "," + convertedInt);
 			// This is stored locally at once, and the next gotData overwrites it with the state
 			// reported by the server.
 			outputStates[Index] = newVal; //Artificially change output state because of 0.6 second lag ;)
@@ -233,7 +231,7 @@ namespace PhidgetsNET
 				convertedInt = 1;
 			
 			// Uses the output message format with 99 in the index position.
-			sw.WriteLine(3 + "," + 99 + "," + convertedInt);
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.S_SEND + "," + 99 + "," + convertedInt);
 			ratiometric = newVal; //Artificially change ratiometric state because of 0.6 second lag ;)
 		}
 		/// <summary>Gets ratiometric state</summary>

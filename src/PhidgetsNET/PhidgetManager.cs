@@ -120,7 +120,7 @@ namespace PhidgetsNET
 		public override string ToString()
 		{
 			Phidget temp;
-			string _string = "";
+			string text = "";
 			lock (this.phidgets)
 			{
 				foreach (object o in this.phidgets)
@@ -128,10 +128,10 @@ namespace PhidgetsNET
 					temp = (Phidget)o;
 					// One line per device in the form "type - version\n". An empty list gives an
 					// empty string.
-					_string = _string + temp.GetDeviceType() + " - " + temp.GetDeviceVersion() + "\n";
+					text = text + temp.GetDeviceType() + " - " + temp.GetDeviceVersion() + "\n";
 				}
 			}
-			return _string;
+			return text;
 		}
 		#endregion
 

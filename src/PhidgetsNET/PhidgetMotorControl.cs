@@ -107,10 +107,7 @@ namespace PhidgetsNET {
 		
 		public bool GetInputState(int Index){
 
-			bool inputState;
-
-			inputState =this.inputStates[Index];
-			return inputState;
+			return this.inputStates[Index];
 		}
 
 		public int GetAcceleration(int Index){
@@ -140,8 +137,7 @@ namespace PhidgetsNET {
 		
 
 		protected override void init(String[] dataArray){
-			int val = 0;
-			val = int.Parse(dataArray[2]);
+			int val = int.Parse(dataArray[2]);
 			this.numMotors = Constants.Phid_Device_Def[val, 3];
 			this.numInputs = Constants.Phid_Device_Def[val, 4];
 		}

@@ -55,7 +55,7 @@ namespace PhidgetsNET
 
 			if (OpenRemote(serverSerial, port) != 0)
 				return 1;
-			sw.WriteLine(1 + "," + 19 + "," + serialNumber);
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.M_ATTACH + "," + 19 + "," + serialNumber);
 
 			Thread thread = new Thread(new ThreadStart(run));
 			thread.Start();
@@ -70,7 +70,7 @@ namespace PhidgetsNET
 
 			if (OpenRemoteIP(ip, port) != 0)
 				return 1;
-			sw.WriteLine(1 + "," + 19 + "," + serialNumber);
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.M_ATTACH + "," + 19 + "," + serialNumber);
 
 
 			Thread thread = new Thread(new ThreadStart(run));
@@ -106,9 +106,7 @@ namespace PhidgetsNET
 		
 		protected override void gotData(string[] dataArray)
 		{
-			double newSensor = 0;
-			
-			newSensor = double.Parse(dataArray[1], System.Globalization.CultureInfo.InvariantCulture);
+			double newSensor = double.Parse(dataArray[1], System.Globalization.CultureInfo.InvariantCulture);
 			if (newSensor <= lastPH - PHChangeTrigger || newSensor >= lastPH + PHChangeTrigger)
 			{
 				OnPHChange(new PHChangeEventArgs(newSensor));

@@ -75,8 +75,7 @@ namespace PhidgetsNET {
 		}
 
 		public bool GetOutputState(int Index){
-			bool temp = outputStates[Index];
-			return temp;
+			return outputStates[Index];
 		}
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace PhidgetsNET
 
 			if (OpenRemote(serverSerial, port) != 0)
 				return 1;
-			sw.WriteLine(1 + "," + 4 + "," + serialNumber);
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.M_ATTACH + "," + 4 + "," + serialNumber);
 			
 			Thread thread = new Thread(new ThreadStart(run));
 			thread.Start();
@@ -42,7 +42,7 @@ namespace PhidgetsNET
 
 			if (OpenRemoteIP(ip, port) != 0)
 				return 1;
-			sw.WriteLine(1 + "," + 4 + "," + serialNumber);
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.M_ATTACH + "," + 4 + "," + serialNumber);
 
 
 			Thread thread = new Thread(new ThreadStart(run));
@@ -57,7 +57,7 @@ namespace PhidgetsNET
 		}
 		public void SetMotorPosition(int Index, double Position)
 		{
-			sw.WriteLine(3 + "," + Index + "," + Position.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			sw.WriteLine((int)NetworkUtils.NETWORK_COMMANDS.S_SEND + "," + Index + "," + Position.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			servoPosition[Index] = Position;
 		}
 

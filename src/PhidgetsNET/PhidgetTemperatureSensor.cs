@@ -121,14 +121,12 @@ namespace PhidgetsNET {
 
 			
 			for(int i = 0; i < this.numTempInputs;i++){
-				double temptemperature=0;
-
-				temptemperature = double.Parse(dataArray[i+1], System.Globalization.CultureInfo.InvariantCulture);
-				double temptemp;
+				double temptemperature = double.Parse(dataArray[i+1], System.Globalization.CultureInfo.InvariantCulture);
+				double reported;
 				if(temptemperature<=this.lastTrigger[i]-this.TempChangeTrigger[i] || temptemperature>=this.lastTrigger[i]+this.TempChangeTrigger[i]){
-					temptemp = temptemperature;
-					if(this.stateImperial) temptemp = temptemperature*1.8+32.0;
-					OnTemperatureChange(new TemperatureChangeEventArgs(i, temptemp));
+					reported = temptemperature;
+					if(this.stateImperial) reported = temptemperature*1.8+32.0;
+					OnTemperatureChange(new TemperatureChangeEventArgs(i, reported));
 					// The stored trigger value is kept raw, so switching units does not shift the
 					// threshold.
 					this.lastTrigger[i] = temptemperature;

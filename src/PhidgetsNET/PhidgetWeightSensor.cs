@@ -118,13 +118,12 @@ namespace PhidgetsNET {
 		protected override void gotData(String[] dataArray){
 
 			
-			double tempweight = 0;
-			tempweight = double.Parse(dataArray[1], System.Globalization.CultureInfo.InvariantCulture);
-			double tempw;
+			double tempweight = double.Parse(dataArray[1], System.Globalization.CultureInfo.InvariantCulture);
+			double reported;
 			if(tempweight<=this.lastweight-this.WeightChangeTrigger || tempweight>=this.lastweight+this.WeightChangeTrigger){
-				tempw = tempweight;
-				if(this.stateImperial) tempw = tempweight*2.20462;
-				OnWeightChange(new WeightChangeEventArgs(tempw));
+				reported = tempweight;
+				if(this.stateImperial) reported = tempweight*2.20462;
+				OnWeightChange(new WeightChangeEventArgs(reported));
 				// lastweight stays in raw units so that the test is unaffected by the imperial
 				// setting.
 				this.lastweight = tempweight;

@@ -336,34 +336,34 @@ namespace PhidgetsNET
 		}
 
 		
-		public void setDeviceType(String string1)
+		public void setDeviceType(String type)
 		{
-			this.deviceType = string1;
+			this.deviceType = type;
 		}
 
-		public void setDeviceVersion(int i)
+		public void setDeviceVersion(int version)
 		{
-			this.deviceVersion = i;
+			this.deviceVersion = version;
 		}
 
-		public void setSerialNumber(int i)
+		public void setSerialNumber(int serial)
 		{
-			this.serialNumber = i;
+			this.serialNumber = serial;
 		}
 
-		public void setServerAddress(string i)
+		public void setServerAddress(string address)
 		{
-			this.IPAddr = i;
+			this.IPAddr = address;
 		}
 
-		public void setServerPort(int i)
+		public void setServerPort(int port)
 		{
-			this.Port = i;
+			this.Port = port;
 		}
 
-		public void setServerID(int i)
+		public void setServerID(int id)
 		{
-			this.ServerID = i;
+			this.ServerID = id;
 		}
 		
 		public int GetSerialNumber()
@@ -433,12 +433,12 @@ namespace PhidgetsNET
 		}
 
 
-		private static string byteArrayToHexString(byte[] in1)
+		private static string byteArrayToHexString(byte[] bytes)
 		{
 			byte ch = 0x00;
 			int i = 0;
 
-			if (in1 == null || in1.Length <= 0)
+			if (bytes == null || bytes.Length <= 0)
 				return null;
 			string[] pseudo = { "0", "1", "2",
 					"3", "4", "5", "6", "7", "8",
@@ -447,13 +447,13 @@ namespace PhidgetsNET
 
 			string output = "";
 
-			while (i < in1.Length)
+			while (i < bytes.Length)
 			{
-				ch = (byte)(in1[i] & 0xF0);
+				ch = (byte)(bytes[i] & 0xF0);
 				ch >>= 4;
 				ch = (byte)(ch & 0x0F);
 				output += pseudo[ch];
-				ch = (byte)(in1[i] & 0x0F);
+				ch = (byte)(bytes[i] & 0x0F);
 				output += pseudo[ch];
 				i++;
 			}
@@ -462,127 +462,4 @@ namespace PhidgetsNET
 
 	}
 
-}
-namespace PhidgetsNET
-{
-	public class PhidgetAccelerometer : Phidget
-	{
-		private int numAxis = 0;
-		private double[] axis = new double[2];
-		private double[] axisChangeTrigger = new double[2];
-		private double[] axisLastTrigger = new double[2];
-
-		public event AccelerationChangeEventHandler AccelerationChange;
-		protected virtual void OnAccelerationChange(AccelerationChangeEventArgs e)
-		{
-			AccelerationChangeEventHandler handler = AccelerationChange;
-			if(null != handler)
-			{
-                var list = handler.GetInvocationList();
-                foreach(var l in list)
-                {
-                    var ev = (AccelerationChangeEventHandler)l;
-                
-                     var syncInvoker = ev.Target as ISynchronizeInvoke;
-                    try
-                    {
-                        if(syncInvoker != null && syncInvoker.InvokeRequired)
-                            syncInvoker.Invoke(ev, new object[] { this, e });
-                        else
-                            ev(this, e);
-                    }
-                    catch
-                    {
-                    }
-                }
-            }
-		}
-		
-		
-		public PhidgetAccelerometer()
-		{
-			for(int i=0; i<2; i++)
-			{
-				this.axis[i] = 0;
-				this.axisChangeTrigger[i] = 0;
-				this.axisLastTrigger[i] = 0;
-			}
-		}
-
-		public int OpenRemote(int serverSerial, int port, int serialNumber, string pass)
-		{
-			this.password = pass;
-
-			if (OpenRemote(serverSerial, port) != 0)
-				return 1;
-			sw.WriteLine(1 + "," + 17 + "," + serialNumber);
-
-			Thread thread = new Thread(new System.Threading.ThreadStart(run));
-			thread.Start();
-
-
-			return 0;
-		}
-
-		public int OpenRemoteIP(string ip, int port, int serialNumber, string pass)
-		{
-			this.password = pass;
-
-			if (OpenRemoteIP(ip, port) != 0)
-				return 1;
-			sw.WriteLine(1 + "," + 17 + "," + serialNumber);
-
-
-			Thread thread = new Thread(new System.Threading.ThreadStart(run));
-			thread.Start();
-
-			return 0;
-		}
-
-		public int GetNumAxis()
-		{
-			return this.numAxis;
-		}
-
-		public double GetAcceleration(int Index)
-		{
-			return axis[Index];
-		}
-
-		public double GetAccelerationChangeTrigger(int Index)
-		{
-			return axisChangeTrigger[Index];
-		}
-
-		public void SetAccelerationChangeTrigger(int Index, double newVal)
-		{
-			this.axisChangeTrigger[Index] = newVal;
-		}
-		
-		
-		protected override void init(string[] dataArray)
-		{
-			//set values from initial data			
-			int deviceID = int.Parse(dataArray[2]);
-			numAxis = Constants.Phid_Device_Def[deviceID, 3];
-
-		}
-
-		protected override void gotData(string[] dataArray)
-		{
-			double acceleration;
-
-			for (int i = 0; i < numAxis; i++)
-			{
-				acceleration = double.Parse(dataArray[1 + i], System.Globalization.CultureInfo.InvariantCulture);
-
-				if (acceleration <= (axisLastTrigger[i] - axisChangeTrigger[i]) || acceleration >= (axisLastTrigger[i] + axisChangeTrigger[i]))
-				{
-					OnAccelerationChange(new AccelerationChangeEventArgs(i, acceleration));
-					axisLastTrigger[i] = acceleration;
-				}
-				axis[i] = acceleration;
-			}
-		}
-	}
 }
