@@ -13,7 +13,7 @@ namespace SharedPhidgetsConnector
 	{
 		#region Variables
 
-		#region class ServoControlStruct:
+		#region class ServoControlCommand
 		private class ServoControlCommand
 		{
 			public ServoControlCommand(String serialNo, int index, float position)
@@ -75,7 +75,7 @@ namespace SharedPhidgetsConnector
 
 			if (listViewPhidgets != null)
 			{
-				labelPhidgetsCount.Text = "" + (listViewLocalPhidgets.Items.Count);
+				labelPhidgetsCount.Text = "" + listViewLocalPhidgets.Items.Count;
 				// The detached count is the number of listed rows minus the boards currently
 				// attached.
 				statusBarPanelDetached.Text = "Detached: " + (listViewLocalPhidgets.Items.Count - onPhidgets);
@@ -128,10 +128,10 @@ namespace SharedPhidgetsConnector
 				// first part, so part 2 is the device type, part 3 the serial, part 4 the command
 				// and part 5 its argument, as in the example path above.
 				if (pathElements.Length < 6) return;
-				string phidgetType = pathElements.GetValue(2).ToString();
-				string serialNo = pathElements.GetValue(3).ToString();
-				string command = pathElements.GetValue(4).ToString();
-				string commandExtra = pathElements.GetValue(5).ToString();
+				string phidgetType = pathElements[2];
+				string serialNo = pathElements[3];
+				string command = pathElements[4];
+				string commandExtra = pathElements[5];
 		
 				switch(phidgetType)
 				{
@@ -203,7 +203,7 @@ namespace SharedPhidgetsConnector
 							if (command == "output")
 							{
 								int index = int.Parse(commandExtra);
-								if (index < (ifKit.Outputs.Count))
+								if (index < ifKit.Outputs.Count)
 								{
 									message("Set output "+index+" to "+(bool)e.Value);
 									ifKit.Outputs[index].State = (bool)e.Value;

@@ -18,7 +18,7 @@ namespace SharedPhidgetsConnector
 		/// caught and written out through message, so one bad board cannot stop processing of the
 		/// others.
 		/// </summary>
-		private void  updateLocalPhidgetStatus(GroupLab.Phidgets.PhidgetDevice phidgetDevice)
+		private void updateLocalPhidgetStatus(GroupLab.Phidgets.PhidgetDevice phidgetDevice)
 		{
 			try
 			{
@@ -31,8 +31,8 @@ namespace SharedPhidgetsConnector
 				float version = phidgetDevice.Version;
 				// Serial numbers -1 and 0 are skipped before anything is written, so no entry is
 				// ever created under those keys.
-				if (serialNumber == - 1 || serialNumber == 0)
-					return ;
+				if (serialNumber == -1 || serialNumber == 0)
+					return;
 				
 				bool match = false;
 				bool create = false;

@@ -339,19 +339,19 @@ namespace SharedPhidgetsConnector
 			Assembly thisExe = Assembly.GetExecutingAssembly();
 			Stream greenGif = thisExe.GetManifestResourceStream("SharedPhidgetsConnector.green.gif");
 			Stream redGif  = thisExe.GetManifestResourceStream("SharedPhidgetsConnector.red.gif");
-			Stream blueGif = thisExe.GetManifestResourceStream("SharedPhidgetsConnector.orange.gif");
+			Stream orangeGif = thisExe.GetManifestResourceStream("SharedPhidgetsConnector.orange.gif");
 			Bitmap green = new Bitmap(greenGif);
 			Bitmap red  = new Bitmap(redGif);
-			Bitmap blue = new Bitmap(blueGif);
+			Bitmap orange = new Bitmap(orangeGif);
 
 			// create an imagelist and load the built in icon into it. 
 			ImageList iconList = new ImageList();           
 			// The insertion order fixes the image indices used elsewhere: 0 is red for detached, 1
-			// is green for attached, and 2 is the orange image loaded as "blue", used for devices
+			// is green for attached, and 2 is the orange image, used for devices
 			// known only from metadata.
 			iconList.Images.Add(red);	        
 			iconList.Images.Add(green);
-			iconList.Images.Add(blue);
+			iconList.Images.Add(orange);
 
 			// and make the listview control use this list.       
 			this.listViewPhidgets.SmallImageList = iconList;
@@ -363,13 +363,13 @@ namespace SharedPhidgetsConnector
 			OperatingSystem osInfo = Environment.OSVersion;
 
 			Version verInfo = osInfo.Version;
-			int verInfoDec1 = verInfo.Major; 
-			int verInfoDec2 = verInfo.Minor; 
+			int majorVersion = verInfo.Major; 
+			int minorVersion = verInfo.Minor; 
 			animationDisabled = false;
 
 			// Major version 5 with minor version above 0 covers Windows XP and Server 2003. Every
 			// other version, including newer ones, is treated as having animation disabled.
-			if(verInfoDec1 == 5 && verInfoDec2 > 0) // We are running on Windows XP or Server 2003
+			if(majorVersion == 5 && minorVersion > 0) // We are running on Windows XP or Server 2003
 			{
 				// OpenSubKey returns null if the key is missing, and GetValue returns null if the
 				// value is missing. Either way the animation stays on.
@@ -473,11 +473,9 @@ namespace SharedPhidgetsConnector
 				}
 				if (!found) 
 				{
-					ListViewItem item;
-
 					// Image index 2 (orange) marks a device that has only stored metadata so far.
 					// Its icon changes to red or green on the next attach or detach event.
-					item = new ListViewItem(entry.Type, 2);
+					ListViewItem item = new ListViewItem(entry.Type, 2);
 					item.SubItems.Add(entry.Serial);
 					this.listViewMetadataDevices.Items.Add(item);
 				}
@@ -487,8 +485,7 @@ namespace SharedPhidgetsConnector
 		private void SaveMetadata() 
 		{
 			Xstream.Core.XStream xstream = new Xstream.Core.XStream();
-			string metadataXml = "";
-			metadataXml = xstream.ToXml(this.metadataConfig);  
+			string metadataXml = xstream.ToXml(this.metadataConfig);  
       
 			string file = System.IO.Directory.GetCurrentDirectory() + "\\connector-metadata.xml";                   
 			// Creating the writer overwrites the file before LoadXml runs. If the serialized XML
@@ -631,8 +628,7 @@ namespace SharedPhidgetsConnector
 				{
 					foreach (MetadataPair mp in metadataEntry.MetadataEntries) 
 					{
-						ListViewItem item;
-						item = new ListViewItem(mp.key);
+						ListViewItem item = new ListViewItem(mp.key);
 						item.SubItems.Add(mp.val);
 						this.listViewMetadata.Items.Add(item);							
 					}
@@ -726,7 +722,7 @@ namespace SharedPhidgetsConnector
 							// the Clear below, so that event is lost rather than retried.
 							if (p.GetSerialNumber() != 0 && p.GetSerialNumber() != -1) 
 							{
-								this.updatePhidgetStatus(p.GetDeviceType().ToString(), p.GetSerialNumber(), p.IsAttached(), p.GetServerAddress(), p.GetServerPort(), p.GetDeviceVersion());                                                                     
+								this.updatePhidgetStatus(p.GetDeviceType(), p.GetSerialNumber(), p.IsAttached(), p.GetServerAddress(), p.GetServerPort(), p.GetDeviceVersion());                                                                     
 							}
 						}    
 						// Clear runs only after the foreach has finished, because removing entries
