@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The connector's jobs, through its form, with the dictionary server stand-in, a bus file of
+	/// What the connector does, through its form, with the dictionary server stand-in, a bus file of
 	/// local boards and, for web services, the device server stand-in.
 	/// </summary>
 	public class ConnectorTests : IDisposable
